@@ -1,9 +1,6 @@
 namespace DrasaVan
 {
-	public class ResponseData<T>
-	{
-		public T Data { get; set; }
-	}
+	public class ResponseData<T> { public T Data { get; set; } }
 
 	public class Waiter
 	{
@@ -12,10 +9,7 @@ namespace DrasaVan
 		public string LastName { get; set; }
 	}
 
-	public class Table
-	{
-		public string Name { get; set; }
-	}
+	public class Table { public string Name { get; set; } }
 
 	public class TableBo : Table
 	{
@@ -23,13 +17,7 @@ namespace DrasaVan
 		public Waiter Waiter { get; set; }
 	}
 
-	public class SimpleData
-	{
-		public string Title { get; set; }
-	}
+	public class SimpleData { public string Title { get; set; } }
 
-	public static class GlobalData
-	{
-		public static int WaiterId { get; set; }
-	}
+	public static class GlobalData { public static int WaiterId { get; set; } }
 }

@@ -11,10 +11,7 @@ namespace DrasaVan
 
 		public static string BaseUri { get; set; }
 
-		public static SRMenuService GetInstance()
-		{
-			return _instance ??= new SRMenuService();
-		}
+		public static SRMenuService GetInstance() => _instance ??= new SRMenuService();
 
 		public T GetCurrMethod<T>(string method)
 		{
@@ -22,9 +19,6 @@ namespace DrasaVan
 			return JsonConvert.DeserializeObject<T>(client.DownloadString(BaseUri + method));
 		}
 
-		public ResponseData<T> GetMethod<T>(string method)
-		{
-			return GetCurrMethod<ResponseData<T>>(method);
-		}
+		public ResponseData<T> GetMethod<T>(string method) => GetCurrMethod<ResponseData<T>>(method);
 	}
 }

@@ -4,22 +4,10 @@ using Android.Widget;
 
 namespace DrasaVan
 {
-	public class SimpleDataAdapter : BaseAdapter
+	public class SimpleDataAdapter(List<SimpleData> dataSource, Context context, bool unused) : BaseAdapter
 	{
-		private List<SimpleData> _dataSource;
-		private Context _context;
+		public override int Count => dataSource.Count;
 
-		public SimpleDataAdapter(List<SimpleData> dataSource, Context context, bool unused)
-		{
-			_dataSource = dataSource;
-			_context = context;
-		}
-
-		public override int Count => _dataSource.Count;
-
-		public override View GetView(int position, View convertView, ViewGroup parent)
-		{
-			return new TextView(_context) { Text = _dataSource[position].Title };
-		}
+		public override View GetView(int position, View convertView, ViewGroup parent) => new TextView(context) { Text = dataSource[position].Title };
 	}
 }

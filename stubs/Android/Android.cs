@@ -1,4 +1,4 @@
-// Stand-in for Android: a console device that runs the app's activities, with only what the app uses (see README).
+// Stand-in for Android: a console device that runs the app's activities (see README).
 using System.Collections.Concurrent;
 using System.Reflection;
 using System.Xml.Linq;
@@ -15,7 +15,7 @@ namespace Java.Lang { }
 namespace Android.Runtime { }
 namespace Android.Util { }
 namespace Android.Views.InputMethods { }
-namespace Android.Content.PM { public enum ScreenOrientation { Portrait = 1 } }
+namespace Android.Content.PM { public enum ScreenOrientation { Portrait } }
 namespace Android.Graphics.Drawables { public class Drawable; }
 
 namespace Android.OS
@@ -53,7 +53,7 @@ namespace Android.Graphics
 namespace Android.Content
 {
 	public enum FileCreationMode { Private }
-	public enum ActivityFlags { NewTask = 0x10000000 }
+	public enum ActivityFlags { NewTask }
 	public enum DialogButtonType { Neutral = -3, Negative, Positive }
 	public class DialogClickEventArgs : EventArgs;
 
@@ -175,7 +175,7 @@ namespace Android.App
 		{
 			var view = Dialog?.Buttons.FirstOrDefault(b => b.Text == words[1]) ?? activities[^1].FindViewById<View>(Ids[words[1]]);
 			if (words[0] == "type")
-				((TextView)view).Text = words.Length > 2 ? words[2] : "";
+				((TextView)view).Text = words.ElementAtOrDefault(2);
 			else if (words[0] == "pick" && view is Spinner spinner)
 				spinner.SelectedItemPosition = int.Parse(words[2]);
 			else if (words[0] == "pick")
