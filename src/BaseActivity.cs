@@ -28,8 +28,8 @@ namespace DrasaVan
 		{
 			toggleLoading();
 			return Task.Factory.StartNew(()=>{ 
-				a();
-				toggleLoading();});
+				try { a(); }
+				finally { toggleLoading(); }});
 		} 
 		
 		
@@ -37,9 +37,8 @@ namespace DrasaVan
 		{
 			toggleLoading();
 			return Task.Factory.StartNew(()=>{
-				T response = a();
-				toggleLoading();
-				return response;
+				try { return a(); }
+				finally { toggleLoading(); }
 			});
 		} 
 		

@@ -23,6 +23,11 @@ namespace DrasaVan
 			base.OnResume ();
 			RefreshData<ResponseData<List<TableBo>>>(() => SRMenuService.GetInstance().GetMethod<List<TableBo>>("Tables"))
 				.ContinueWith((t) => {
+					if(t.Exception != null)
+					{
+						Toast.MakeText(this, t.Exception.Message, ToastLength.Short).Show();
+						return;
+					}
 					var adapter = new TableBoAdapter(t.Result.Data, this, _tablesView);
 					adapter.ItemClicked += (sender, e) => {
 						string waiter = e.Waiter == null ? "" : ": " + e.Waiter.Name + " " + e.Waiter.LastName;

@@ -72,6 +72,11 @@ namespace DrasaVan
 
 			RefreshData<ResponseData<Waiter>>(()=>{ return SRMenuService.GetInstance().GetMethod<Waiter>(String.Format("Waiters/{0}/{1}", currWaiter.Id, pass)); })
 				.ContinueWith((t) => {
+					if(t.Exception != null)
+					{
+						Toast.MakeText(this, t.Exception.Message, ToastLength.Short).Show();
+						return;
+					}
 					if(t.Result.Data == null)
 					{
 						RunOnUiThread(()=>{ 
@@ -108,13 +113,14 @@ namespace DrasaVan
 
                 RefreshData<ResponseData<List<Waiter>>>(() => { return serviceInstance.GetMethod<List<Waiter>>("Waiters"); })
 					.ContinueWith ((t) => {
-						_waiterDs = t.Result.Data;
 						if(t.Exception != null)
 						{
 							RunOnUiThread (()=>{
 								Toast.MakeText(this, t.Exception.Message, ToastLength.Short).Show(); 							
 							});
+							return;
 						}
+						_waiterDs = t.Result.Data;
 				
 					_waitersSpinner.Adapter = new SimpleDataAdapter(_waiterDs.ConvertAll(o => new SimpleData { Title = o.Name+" "+o.LastName}), this, false);
 				}, TaskScheduler.FromCurrentSynchronizationContext());

@@ -61,6 +61,17 @@ public class JobTests : IDisposable
 		Expect(app, "toast: მაგიდა - 2", "toast: მაგიდა - 1: Nino Beridze");
 	}
 
+	[Fact]
+	public void SignInWithTheServerGoneSaysSoAndEndsLoading()
+	{
+		SettingsAddressListsTheWaiters();
+		server.Kill();
+		server.WaitForExit();
+		Type("click authBtn");
+		Expect(app, "toast: ", "authBtn: Login");
+		Assert.Equal("", app.StandardOutput.ReadLine());
+	}
+
 	public void Dispose()
 	{
 		app.Kill();
